@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace FileListBuilder
+{
+   interface IWriter
+   {
+       void Write(Options options, List<Document> lstDocuments);
+   }
+}
