@@ -11,7 +11,7 @@ namespace FileListBuilder
 
         public void Write(Options options, List<Document> lstDocuments)
         {
-            string sPath = options.StartDirectory + @"\" + options.OutputFilename + "." + options.OutputFileFormat;
+            string sPath = System.IO.Path.Combine(options.StartDirectory, options.OutputFilename) + "." + options.OutputFileFormat;
             Program.Log(0, "Start writing result file in " + sPath, options);
 
             ExcelEngine excelEngine = new ExcelEngine();
@@ -55,7 +55,7 @@ namespace FileListBuilder
         {
             try
             {
-                string sData = item.Directory + @"\" + item.FileName;
+                string sData = System.IO.Path.Combine(item.Directory, item.FileName);
 
                 Program.Log(2, string.Format("Write Row {0}-[{1}] begin",iRow,sData), options);
 

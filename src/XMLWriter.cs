@@ -11,7 +11,7 @@ namespace FileListBuilder
         {
             // Serialisation XML
 
-            string sPath = options.StartDirectory + @"\" + options.OutputFilename + "." + options.OutputFileFormat;
+            string sPath = Path.Combine(options.StartDirectory, options.OutputFilename) + "." + options.OutputFileFormat;
             Program.Log(0, "Start writing result file in " + sPath,options);
 
             FileStream fs = new FileStream(sPath,FileMode.Create);
