@@ -43,9 +43,9 @@ namespace FileListBuilder
             }
             catch (Exception e)
             {
-                Program.Log(0, "EXCEPTION during Excel SaveAs: ", options);
-                Program.Log(0, e.Message + "\n" + e.Source, options);
-
+                Program.Log(-1, "EXCEPTION during Excel SaveAs: ", options);
+                Program.Log(-1, e.Message + "\n" + e.Source, options);
+                return;
             }
 
             Program.Log(0, "End writing result file", options);

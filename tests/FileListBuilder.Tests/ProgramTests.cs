@@ -33,9 +33,29 @@ namespace FileListBuilder.Tests
             var options = new Options();
             Assert.True(Parse(args.Concat(new[] { "-d", dir }).ToArray(), options, out _));
             int before = Program.NumberOfFileNOK;
-            typeof(Program).GetMethod("BuildFileList", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { options });
+            Run(options);
             Assert.Equal(before + 1, Program.NumberOfFileNOK);
             return dir;
+        }
+
+        static void Run(Options options) =>
+            typeof(Program).GetMethod("BuildFileList", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { options });
+
+        // Ce que l'action écrit sur la console
+        static string Capture(Action action)
+        {
+            var output = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            return output.ToString();
         }
 
         [Theory]
@@ -90,12 +110,23 @@ namespace FileListBuilder.Tests
         }
 
         [Fact]
+        public void XlsSaveFailureIsShownAndNotReportedAsWritten()
+        {
+            string dir = BuildFileList();
+            var options = new Options();
+            Assert.True(Parse(new[] { "-d", dir }, options, out _));
+            using (File.Open(Path.Combine(dir, "FileList.XLS"), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.Contains("EXCEPTION during Excel SaveAs", Capture(() => Run(options)));
+                options.VerboseLevel = 0;
+                Assert.DoesNotContain("End writing result file", Capture(() => Run(options)));
+            }
+        }
+
+        [Fact]
         public void LogPrintsLevelsUpToVerboseLevel()
         {
-            var output = new StringWriter();
-            TextWriter stdout = Console.Out;
-            Console.SetOut(output);
-            try
+            string output = Capture(() =>
             {
                 var options = new Options();
                 Program.Log(0, "silent", options);
@@ -103,12 +134,8 @@ namespace FileListBuilder.Tests
                 options.VerboseLevel = 1;
                 foreach (int level in new[] { 0, 1, 2 })
                     Program.Log(level, "level " + level, options);
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
-            Assert.Equal(new[] { "always", "level 0", "level 1" }, output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+            });
+            Assert.Equal(new[] { "always", "level 0", "level 1" }, output.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         }
     }
 }
