@@ -24,7 +24,7 @@ namespace FileListBuilder
                 Service = TagName[1];
                 Numero = TagName[2];
                 Version = TagName[3];
-                Title = Path.GetFileNameWithoutExtension(TagCodeName[1]); ;
+                Title = Path.GetFileNameWithoutExtension(TagCodeName[1]);
             }
             catch (Exception )
             {
