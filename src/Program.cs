@@ -66,11 +66,11 @@ namespace FileListBuilder
             writer.Write(options, lstDocuments);
         }
   
-        public static void Log(int VerboseLevel,string p,Options options)
+        public static void Log(int VerboseLevel,string message,Options options)
         {
             if (VerboseLevel == -1)
             {
-                Console.WriteLine(p);
+                Console.WriteLine(message);
                 return;
             }
 
@@ -78,7 +78,7 @@ namespace FileListBuilder
                 return;
 
             if (VerboseLevel <=options.VerboseLevel)
-                Console.WriteLine(p);
+                Console.WriteLine(message);
         }
 
         private static void PrintConfiguration(Options options)
